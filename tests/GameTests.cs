@@ -17,11 +17,16 @@ public class GameTests {
 	static wolfControl wolf { get { return GameObject.FindWithTag ("Player").GetComponent<wolfControl> (); } }
 	static gameFlow flow { get { return find ("levels").GetComponent<gameFlow> (); } }
 
-	// picks the level from the main menu, with that many levels unlocked, and starts it from the talk dialog
-	static void play (int level, bool talk = true) {
-		PlayerPrefs.SetInt ("level", level);
+	// the main menu, started with that many levels saved as unlocked
+	static void menu (int unlocked) {
+		PlayerPrefs.SetInt ("level", unlocked);
 		PlayerLoop.load ("mainMenuScene");
 		command ("wait 0");
+	}
+
+	// picks the level from the main menu, with that many levels unlocked, and starts it from the talk dialog
+	static void play (int level, bool talk = true) {
+		menu (level);
 		command ("click mainMenu/play");
 		command ("click levels/" + level);
 		if (talk) {
@@ -45,9 +50,7 @@ public class GameTests {
 
 	[Fact]
 	public void mainMenuUnlocksSavedLevelsAndPicksOne () {
-		PlayerPrefs.SetInt ("level", 2);
-		PlayerLoop.load ("mainMenuScene");
-		command ("wait 0");
+		menu (2);
 		string screen = command ("click mainMenu/play");
 		Assert.Null (find ("mainMenu"));
 		Assert.Contains ("levels/1, levels/2, levels/3 (locked)", screen);
