@@ -39,6 +39,8 @@ public class gameFlow : MonoBehaviour
 	public GameObject gameOverDialog;
 	public GameObject missionCompleteDialog;
 	bool gameoverCheck;
+	bool missionCompleteCheck;
+	bool adWaiting;
 
 	// Use this for initialization
 	void Start ()
@@ -103,9 +105,11 @@ public class gameFlow : MonoBehaviour
 	void Update(){
 		if (!gameoverCheck) {
 			//check animals killed
-			if (killCountRabbit >= reqRabbitKill && killCountFox >= reqFoxKill && killCountStag >= reqStagKill && killCountBear >= reqBearKill) {
+			if (!missionCompleteCheck && killCountRabbit >= reqRabbitKill && killCountFox >= reqFoxKill && killCountStag >= reqStagKill && killCountBear >= reqBearKill) {
 				// Invoke runs on scaled time, so the 4 second delay stops while timeScale is 0.
 				Invoke ("missionComplete", 4f);
+				// Latches so missionComplete is scheduled only once.
+				missionCompleteCheck = true;
 			}
 			//continueusly update labels
 			updateLabels ();
@@ -417,12 +421,18 @@ public class gameFlow : MonoBehaviour
 
 
 	/// <summary>
-	/// Polls once per frame until an ad is ready. This still works while timeScale is 0.
+	/// Polls once per frame until an ad is ready. This still works while timeScale is 0. Only one
+	/// poll runs at a time, so one ad shows however often it is asked for while waiting.
 	/// </summary>
 	IEnumerator ShowAdWhenReady() {
+		if (adWaiting) {
+			yield break;
+		}
+		adWaiting = true;
 		while (!Advertisement.isReady()) {
 			yield return null;
 		}
+		adWaiting = false;
 		Advertisement.Show();
 	}
 }

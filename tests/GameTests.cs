@@ -142,6 +142,10 @@ public class GameTests {
 		Assert.Null (find ("missionCompleteDialog"));
 		command ("wait 0.2");
 		Assert.NotNull (find ("missionCompleteDialog"));
+		// the mission completes once: pausing and resuming at the dialog advances no further
+		command ("click pause");
+		command ("click pauseDialog/resume");
+		command ("wait 1");
 		Assert.Equal ((2, 2), (PlayerPrefs.GetInt ("level"), PlayerPrefs.GetInt ("levelSelect")));
 		command ("click missionCompleteDialog/retry");
 		Assert.Equal ((1, 2), (flow.level, PlayerPrefs.GetInt ("level")));
