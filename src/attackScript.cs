@@ -15,9 +15,9 @@ public class attackScript : MonoBehaviour {
 	//collider enter
 	void OnTriggerEnter(Collider collision){
 		//when wolf bites
-		bool condition = player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("standBite") || player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("runBite") ? true : false;
+		bool biting = player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("standBite") || player.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("runBite");
 		// GetComponentInParent lets a hit on any child collider of an animal count.
-		if (collision.gameObject.GetComponentInParent<AI>() != null && condition) {
+		if (collision.gameObject.GetComponentInParent<AI>() != null && biting) {
 			collision.gameObject.GetComponentInParent<AI>().health = collision.gameObject.GetComponentInParent<AI>().health - player.GetComponent<wolfControl>().damage;
 			//blood
 			Instantiate(bloodEffect,collision.gameObject.transform.position,Quaternion.Euler(0,0,0));
