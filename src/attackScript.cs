@@ -20,7 +20,7 @@ public class attackScript : MonoBehaviour {
 		if (collision.gameObject.GetComponentInParent<AI>() != null && biting) {
 			collision.gameObject.GetComponentInParent<AI>().health = collision.gameObject.GetComponentInParent<AI>().health - player.GetComponent<wolfControl>().damage;
 			//blood
-			Instantiate(bloodEffect,collision.gameObject.transform.position,Quaternion.Euler(0,0,0));
+			Instantiate(bloodEffect,collision.gameObject.transform.position,Quaternion.identity);
 		}
 	}
 }

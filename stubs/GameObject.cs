@@ -135,7 +135,7 @@ namespace UnityEngine
 		Transform parentTransform;
 		readonly List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition { get; set; }
-		Quaternion localRotation = Quaternion.Euler (0, 0, 0);
+		Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale { get; set; } = new Vector3 (1, 1, 1);
 
 		internal Transform ()

@@ -51,6 +51,8 @@ namespace UnityEngine
 			this.value = value;
 		}
 
+		public static Quaternion identity { get { return new Quaternion (Numerics.Quaternion.Identity); } }
+
 		internal Quaternion inverse { get { return new Quaternion (Numerics.Quaternion.Inverse (value)); } }
 
 		// degrees; z first, then x, then y, as in the engine
